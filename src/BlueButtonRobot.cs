@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+    /// <summary>
+    /// Reports a robot within 3 units whenever Use is pressed anywhere, since the check is a radius
+    /// test and not a trigger.
+    /// </summary>
+    public class BlueButtonRobot : MonoBehaviour, IBox
+    {
+        [SerializeField] private Animator animator;
+        [SerializeField] private Transform lifterPlant;
+
+        private float _rotationY;
+       
+        private float _detectionRadius = 3f;
+    
+        private PlayerControls _controls;
+
+        private void Awake()
+        {
+            _controls = new PlayerControls();
+        }
+
+        private void OnEnable()
+        {
+            // The lambda is never unsubscribed, so each enable adds another handler and one press
+            // then prints once per enable.
+            _controls.Player.Use.performed += ctx => ButtonPressed();
+            _controls.Enable();
+        }
+
+        private void OnDisable()
+        {
+            _controls.Disable();
+        }
+
+        private void ButtonPressed()
+        {
+            Collider[] colliders = Physics.OverlapSphere(transform.position, _detectionRadius);
+            foreach (Collider c in colliders)
+            {
+                if (c.transform.GetComponent<IRobot>() != null)
+                {
+                    print("le robot à pressé le bouton bleu");
+                }
+            }
+        }
+        
+    }
