@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the player for the triggers of hedges, levers and timed buttons.
+/// </summary>
+public interface IPlayer
+{
+}

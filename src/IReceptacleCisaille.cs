@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the receptacle that holds the shears.
+/// </summary>
+public interface IReceptacleCisaille
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the receptacle that holds the gloves.
+/// </summary>
+public interface IReceptacleGants
+{
+}

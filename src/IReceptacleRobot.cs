@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a robot piece.
+/// </summary>
+public interface IReceptacleRobot
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a surface that reflects the light beam.
+/// </summary>
+public interface IReflector
+{
+}
