@@ -1,0 +1,114 @@
+using System;
+using System.IO;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UIElements;
+
+/// <summary>
+/// The game's scenes, built in code as Unity would load them from the scene files: the objects,
+/// their components and their serialized fields.
+/// </summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        Host.RegisterScene("MainMenu", MainMenu);
+        Host.RegisterScene("LevelDesign", LevelDesign);
+        Host.RegisterScene("DropdownSample", DropdownSample);
+    }
+
+    private static void MainMenu()
+    {
+        var menu = Make("MainMenu", 0, 0, 0);
+        View(menu, "MainMenu");
+        menu.AddComponent<MainMenu>();
+    }
+
+    private static void DropdownSample()
+    {
+        var text = Make("Text", 0, 0, 0).AddComponent<TextMeshProUGUI>();
+        var dropdown = Make("Dropdown", 0, 0, 0).AddComponent<TMP_Dropdown>();
+        var withPlaceholder = Make("DropdownWithPlaceholder", 0, 0, 0).AddComponent<TMP_Dropdown>();
+        withPlaceholder.value = -1;
+        var sample = Make("DropdownSample", 0, 0, 0).AddComponent<DropdownSample>();
+        Host.SetField(sample, "text", text);
+        Host.SetField(sample, "dropdownWithoutPlaceholder", dropdown);
+        Host.SetField(sample, "dropdownWithPlaceholder", withPlaceholder);
+        Make("Button", 0, 0, 0).AddComponent<UnityEngine.UI.Button>().onClick.AddListener(sample.OnButtonClick);
+    }
+
+    private static void LevelDesign()
+    {
+        var target = Make("CameraTarget", 0, 0, 0);
+        var cameraObject = Make("Main Camera", 0, 10, -14);
+        cameraObject.tag = "MainCamera";
+        var camera = cameraObject.AddComponent<Camera>();
+        var rotation = cameraObject.AddComponent<CameraRotation>();
+        Host.SetField(rotation, "target", target.transform);
+        Host.SetField(rotation, "moveSpeed", 5f);
+
+        var owen = Make("OwenOfficial", 0, 0.5f, -5);
+        owen.tag = "Player";
+        var body = owen.AddComponent<Rigidbody>();
+        owen.AddComponent<SphereCollider>();
+        var animator = owen.AddComponent<Animator>();
+        owen.AddComponent<AudioSource>();
+        View(owen, "HUD");
+        var mesh = Make("OwenMesh", 0, 0.5f, -5, owen.transform);
+        var path = Make("PathBehindOwen", 0, 0, -5.6f, owen.transform);
+        path.SetActive(false);
+        var controller = owen.AddComponent<PlayerController>();
+        controller.playerCamera = camera;
+        controller.rb = body;
+        controller.visualMesh = mesh.transform;
+        controller.animator = animator;
+        controller.pathBehindOwen = path;
+        owen.AddComponent<AudioControler>();
+
+        Board("Board1", 0, rotation, owen);
+        Board("Board2", 20, rotation, owen);
+
+        var pause = Make("PauseMenu", 0, 0, 0);
+        View(pause, "PauseMenu");
+        pause.AddComponent<OptionsMenu>();
+
+        var music = Make("Music", 0, 0, 0);
+        music.AddComponent<AudioSource>().Play();
+        music.AddComponent<MusicManager>();
+    }
+
+    /// <summary>A floor of 30 by 20 whose top is at y = 0, with its PlayerDetection trigger on layer 2.</summary>
+    private static void Board(string name, float z, CameraRotation rotation, GameObject owen)
+    {
+        var board = Make(name, 0, 0, z);
+        Box(board, 30, 1, 20).center = new Vector3(0, -0.5f, 0);
+        var detection = Make(name + "Detection", 0, 1, z, board.transform);
+        detection.layer = 2;
+        Box(detection, 30, 2, 20).isTrigger = true;
+        var playerDetection = detection.AddComponent<PlayerDetection>();
+        playerDetection.camera = rotation;
+        playerDetection.player = owen.transform;
+        Host.SetField(playerDetection, "board", board.transform);
+    }
+
+    private static GameObject Make(string name, float x, float y, float z, Transform parent = null)
+    {
+        var g = new GameObject(name);
+        g.transform.position = new Vector3(x, y, z);
+        g.transform.SetParent(parent);
+        return g;
+    }
+
+    private static BoxCollider Box(GameObject g, float x, float y, float z)
+    {
+        var box = g.AddComponent<BoxCollider>();
+        box.size = new Vector3(x, y, z);
+        return box;
+    }
+
+    private static void View(GameObject g, string view)
+    {
+        var document = g.AddComponent<UIDocument>();
+        Host.SetField(document, "visualTreeAsset", Host.LoadView(Path.Combine(AppContext.BaseDirectory, "UI", view + ".uxml")));
+    }
+}
