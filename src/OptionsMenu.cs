@@ -97,8 +97,7 @@ public class OptionsMenu : MonoBehaviour
 
     private void QuitGame()
     {
-        // timeScale is not reset here; it stays 0 when leaving from an open menu unless something
-        // else restores it.
+        Time.timeScale = 1f;
         SceneManager.LoadScene("MainMenu");
     }
 
