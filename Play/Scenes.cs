@@ -64,9 +64,15 @@ public static class Scenes
         controller.animator = animator;
         controller.pathBehindOwen = path;
         owen.AddComponent<AudioControler>();
+        owen.AddComponent<GravityModifier>();
+        owen.AddComponent<Respawn>().respawnPoint = Make("RespawnPoint", 0, 0.5f, -5).transform;
 
         Board("Board1", 0, rotation, owen);
         Board("Board2", 20, rotation, owen);
+        var fallZone = Make("FallZone", 0, -30.75f, 10);
+        fallZone.layer = 2;
+        Box(fallZone, 80, 58.5f, 80).isTrigger = true;
+        fallZone.AddComponent<FallTrigger>();
 
         var pause = Make("PauseMenu", 0, 0, 0);
         View(pause, "PauseMenu");
