@@ -10,6 +10,9 @@ using UnityEngine.UIElements;
 /// </summary>
 public static class Scenes
 {
+    /// <summary>The layer of the boxes that the gloves can steer.</summary>
+    public const int BoxLayer = 8;
+
     public static void Register()
     {
         Host.RegisterScene("MainMenu", MainMenu);
@@ -66,6 +69,7 @@ public static class Scenes
         owen.AddComponent<AudioControler>();
         owen.AddComponent<GravityModifier>();
         owen.AddComponent<Respawn>().respawnPoint = Make("RespawnPoint", 0, 0.5f, -5).transform;
+        Tools(owen, controller);
 
         Board("Board1", 0, rotation, owen);
         Board("Board2", 20, rotation, owen);
@@ -73,6 +77,24 @@ public static class Scenes
         fallZone.layer = 2;
         Box(fallZone, 80, 58.5f, 80).isTrigger = true;
         fallZone.AddComponent<FallTrigger>();
+
+        Receptacle<ReceptacleCisaille>("ReceptacleCisaille", -12, -7);
+        Receptacle<ReceptacleArrosoir>("ReceptacleArrosoir", -12, -2);
+        Receptacle<ReceptacleGants>("ReceptacleGants", -12, 3);
+        for (int i = 1; i <= 3; i++)
+        {
+            Receptacle<ReceptacleRobot>("RobotPiece" + i, -17 + 5 * i, 8);
+        }
+        Hedge("Hedge1", -5, 4);
+        Hedge("Hedge2", -9, 2);
+        Plant("Plant1", 4);
+        Plant("Plant2", 6);
+        var box2 = Make("Box2", -4, 0.5f, -1);
+        box2.layer = BoxLayer;
+        box2.AddComponent<Rigidbody>();
+        Box(box2, 1, 1, 1);
+        box2.AddComponent<Box>();
+        Outlined(box2);
 
         var pause = Make("PauseMenu", 0, 0, 0);
         View(pause, "PauseMenu");
@@ -82,6 +104,60 @@ public static class Scenes
         music.AddComponent<AudioSource>().Play();
         music.AddComponent<MusicManager>();
     }
+
+    /// <summary>The tools on Owen, with the anchors, prefabs and particles they use.</summary>
+    private static void Tools(GameObject owen, PlayerController controller)
+    {
+        var particles = Host.MakePrefab("Particles").AddComponent<ParticleSystem>();
+        var tools = owen.AddComponent<ToolManager>();
+        tools.toolParticles = new[] { particles, particles, particles, particles };
+        tools.popUpTransform = Make("PopUp", 0, 2, -5, owen.transform).transform;
+        var pickUp = owen.AddComponent<RamassageOutil>();
+        pickUp.robotPiecesForUnlock = 3;
+        pickUp.disparitionParticles = particles;
+        owen.AddComponent<Cisaille>().cutParticles = particles;
+        owen.AddComponent<Arrosoir>();
+        var gloves = owen.AddComponent<Gants>();
+        gloves.playerController = controller;
+        gloves.boxLayer = 1 << BoxLayer;
+        var robot = owen.AddComponent<Robot>();
+        robot.robotPrefab = Host.MakePrefab("Robot");
+        robot.robotPrefab.AddComponent<SphereCollider>().center = new Vector3(0, 0.5f, 0);
+        robot.robotPrefab.AddComponent<UnityEngine.AI.NavMeshAgent>().speed = 4;
+        robot.robotPrefab.AddComponent<RobotController>();
+        robot.robotPrefabVisual = Host.MakePrefab("RobotVisual");
+        robot.robotOnOwen = Make("RobotOnOwen", 0, 1.3f, -5, owen.transform).transform;
+        robot.robotOnground = Make("RobotOnGround", 0, 0, -3.5f, owen.transform).transform;
+    }
+
+    private static void Receptacle<T>(string name, float x, float z) where T : Component, new()
+    {
+        var receptacle = Make(name, x, 0.5f, z);
+        var trigger = receptacle.AddComponent<SphereCollider>();
+        trigger.radius = 1;
+        trigger.isTrigger = true;
+        receptacle.AddComponent<T>();
+        Outlined(receptacle);
+    }
+
+    /// <summary>A hedge east of Owen's start, across the way.</summary>
+    private static void Hedge(string name, float z, float length)
+    {
+        var hedge = Make(name, 8, 1, z);
+        Box(hedge, 1, 2, length);
+        hedge.AddComponent<Renderer>().material.color = new Color(0.2f, 0.6f, 0.2f);
+        hedge.AddComponent<Haie>();
+    }
+
+    private static void Plant(string name, float x)
+    {
+        var plant = Make(name, x, 0.5f, 3);
+        var reach = plant.AddComponent<SphereCollider>();
+        reach.isTrigger = true;
+        Host.SetField(plant.AddComponent<Plant>(), "sphereCollider", reach);
+    }
+
+    private static void Outlined(GameObject g) => g.AddComponent<Outline>().enabled = false;
 
     /// <summary>A floor of 30 by 20 whose top is at y = 0, with its PlayerDetection trigger on layer 2.</summary>
     private static void Board(string name, float z, CameraRotation rotation, GameObject owen)

@@ -16,6 +16,7 @@ public class Haie : MonoBehaviour
     private Collider haieCollider;
     public bool isCut = false;
     private bool isPlayerOnHaie = false;
+    private Color originalColor;
 
     private void Start()
     {
@@ -37,7 +38,7 @@ public class Haie : MonoBehaviour
         Vector3 originalScale = transform.localScale;
         // renderer.material creates a per-instance material copy, so the colour change affects
         // only this hedge.
-        Color originalColor = haieRenderer.material.color;
+        originalColor = haieRenderer.material.color;
         Color transparentColor = new Color(originalColor.r, originalColor.g, originalColor.b, 0.5f);
 
         while (timer < 1f)
@@ -76,10 +77,7 @@ public class Haie : MonoBehaviour
         transform.localScale = originalScale * respawnScale;
         haieRenderer.enabled = true;
 
-        Color originalColor = haieRenderer.material.color;
         Color transparentColor = new Color(originalColor.r, originalColor.g, originalColor.b, 0.5f);
-        // Material colour ended at alpha 0.5 from the cut, so originalColor here is already half
-        // transparent and regrowth does not restore the first alpha.
         haieRenderer.material.color = transparentColor;
 
         // Regrowth with smooth scaling and transparency

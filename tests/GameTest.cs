@@ -38,6 +38,9 @@ public abstract class GameTest
 
     protected static Vector3 At(string name) => Find(name).transform.position;
 
+    protected static void Near(Vector3 expected, Vector3 actual) =>
+        Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{actual} is not {expected}");
+
     protected static void Wait(float seconds) => Host.Frames((int)Math.Round(seconds / 0.02f));
 
     protected static void Key(string key)

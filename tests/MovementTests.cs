@@ -4,8 +4,6 @@ using Xunit;
 
 public class MovementTests : GameTest
 {
-    private static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{actual}");
-
     [Fact]
     public void WalksRelativeToTheCameraAtSpeedAndTurnsTheMesh()
     {
@@ -27,7 +25,7 @@ public class MovementTests : GameTest
     public void FallingIntoTheFallZoneAndLandingAgainTellTheAnimator()
     {
         var triggers = Get<Animator>("OwenOfficial").triggers;
-        Hold("d", 3.2f);
+        Hold("a", 3.2f);
         Wait(1);
         Assert.Contains("IsFalling", triggers);
         Assert.DoesNotContain("StopFalling", triggers);
@@ -38,7 +36,7 @@ public class MovementTests : GameTest
     [Fact]
     public void FallsFasterThanGravityAndIsPutBackBelowTheThreshold()
     {
-        Hold("d", 3.2f);
+        Hold("a", 3.2f);
         float height = At("OwenOfficial").y;
         Wait(1);
         Assert.True(height - At("OwenOfficial").y > 9.81f / 2 * 1.5f);
