@@ -70,6 +70,9 @@ public static class Scenes
         owen.AddComponent<GravityModifier>();
         owen.AddComponent<Respawn>().respawnPoint = Make("RespawnPoint", 0, 0.5f, -5).transform;
         Tools(owen, controller);
+        var boxController = owen.AddComponent<BoxController>();
+        Host.SetField(boxController, "playerCamera", camera);
+        Host.SetField(boxController, "turnSpeedWhenAttached", 180f);
 
         Board("Board1", 0, rotation, owen);
         Board("Board2", 20, rotation, owen);
@@ -95,6 +98,8 @@ public static class Scenes
         Box(box2, 1, 1, 1);
         box2.AddComponent<Box>();
         Outlined(box2);
+
+        Puzzles();
 
         var pause = Make("PauseMenu", 0, 0, 0);
         View(pause, "PauseMenu");
@@ -130,12 +135,64 @@ public static class Scenes
         robot.robotOnground = Make("RobotOnGround", 0, 0, -3.5f, owen.transform).transform;
     }
 
+    /// <summary>Board2's puzzles: a box and its plate, a lever, a timed button, the robot's plate and buttons, the light beam.</summary>
+    private static void Puzzles()
+    {
+        var box1 = Make("Box1", -5, 0.5f, 14);
+        Box(box1, 1, 1, 1);
+        box1.AddComponent<Box>();
+        Outlined(box1);
+        var plate = Make("PressurePlate", -5, 0.05f, 18);
+        Box(plate, 1.6f, 0.1f, 1.6f).isTrigger = true;
+        Door(plate.AddComponent<PressurePlate>(), "animator", true);
+
+        var lever = Make("Lever", 0, 0.5f, 14);
+        Trigger(lever, 1.5f);
+        Outlined(lever);
+        Door(lever.AddComponent<LowerLever>(), "dooranimator", true);
+        var button = Make("TimedButton", 5, 0.5f, 14);
+        Trigger(button, 1);
+        Outlined(button);
+        Door(button.AddComponent<Pushignon>(), "doorAnimator", true);
+
+        var robotPlate = Make("RobotPlate", 10, 0.05f, 14);
+        Box(robotPlate, 2, 0.1f, 2).isTrigger = true;
+        Door(robotPlate.AddComponent<RobotPressurePlate>(), "animator", false);
+        Make("BlueButton", -12, 0.5f, 24).AddComponent<BlueButtonRobot>();
+        Make("RedButton", -6, 0.5f, 24).AddComponent<RedButtonRobot>();
+
+        var emitter = Make("LightEmitter", 2, 0.8f, 28);
+        emitter.transform.rotation = Quaternion.Euler(0, 90, 0);
+        var beam = emitter.AddComponent<RayBounce>();
+        beam.layersToHit = ~(1 << 2);
+        Host.SetField(beam, "animator", Make("LightDoor", 2, 1.5f, 24).AddComponent<Animator>());
+        var mirror = Make("Mirror1", 10, 1, 28);
+        var glass = Make("Mirror1Glass", 10, 1, 28, mirror.transform);
+        Box(glass, 4, 1.6f, 1.4f).isTrigger = true;
+        glass.AddComponent<Reflector>();
+        mirror.transform.rotation = Quaternion.Euler(0, 22.5f, 0);
+        var receiver = Make("LightReceiver", 9, 1, 22);
+        Box(receiver, 2, 2, 1);
+        receiver.AddComponent<RayBounce>().enabled = false;
+    }
+
+    /// <summary>A door (an Animator) 4 units north of what opens it, and its indicator light beside it.</summary>
+    private static void Door(Component opener, string animatorField, bool light)
+    {
+        Vector3 at = opener.transform.position;
+        var door = Make(opener.name + "Door", at.x, 1.5f, at.z + 4);
+        Host.SetField(opener, animatorField, door.AddComponent<Animator>());
+        Host.SetField(opener, "door", door.transform);
+        if (light)
+        {
+            Host.SetField(opener, "indicatorLight", Make(opener.name + "Light", at.x + 1.5f, 2, at.z).AddComponent<Light>());
+        }
+    }
+
     private static void Receptacle<T>(string name, float x, float z) where T : Component, new()
     {
         var receptacle = Make(name, x, 0.5f, z);
-        var trigger = receptacle.AddComponent<SphereCollider>();
-        trigger.radius = 1;
-        trigger.isTrigger = true;
+        Trigger(receptacle, 1);
         receptacle.AddComponent<T>();
         Outlined(receptacle);
     }
@@ -152,9 +209,7 @@ public static class Scenes
     private static void Plant(string name, float x)
     {
         var plant = Make(name, x, 0.5f, 3);
-        var reach = plant.AddComponent<SphereCollider>();
-        reach.isTrigger = true;
-        Host.SetField(plant.AddComponent<Plant>(), "sphereCollider", reach);
+        Host.SetField(plant.AddComponent<Plant>(), "sphereCollider", Trigger(plant, 0.5f));
     }
 
     private static void Outlined(GameObject g) => g.AddComponent<Outline>().enabled = false;
@@ -164,9 +219,9 @@ public static class Scenes
     {
         var board = Make(name, 0, 0, z);
         Box(board, 30, 1, 20).center = new Vector3(0, -0.5f, 0);
-        var detection = Make(name + "Detection", 0, 1, z, board.transform);
+        var detection = Make(name + "Detection", 0, 0.05f, z, board.transform);
         detection.layer = 2;
-        Box(detection, 30, 2, 20).isTrigger = true;
+        Box(detection, 30, 0.1f, 20).isTrigger = true;
         var playerDetection = detection.AddComponent<PlayerDetection>();
         playerDetection.camera = rotation;
         playerDetection.player = owen.transform;
@@ -179,6 +234,14 @@ public static class Scenes
         g.transform.position = new Vector3(x, y, z);
         g.transform.SetParent(parent);
         return g;
+    }
+
+    private static SphereCollider Trigger(GameObject g, float radius)
+    {
+        var sphere = g.AddComponent<SphereCollider>();
+        sphere.radius = radius;
+        sphere.isTrigger = true;
+        return sphere;
     }
 
     private static BoxCollider Box(GameObject g, float x, float y, float z)

@@ -65,6 +65,17 @@ public abstract class GameTest
         Host.Frames(1);
     }
 
+    /// <summary>Walks Owen to each receptacle in turn and presses E there.</summary>
+    protected static void PickUp(params string[] receptacles)
+    {
+        foreach (string receptacle in receptacles)
+        {
+            Vector3 at = At(receptacle);
+            Place(at.x, at.z);
+            Key("e");
+        }
+    }
+
     protected static void Click(string name)
     {
         Vector3 point = Host.WorldToScreenPoint(At(name));

@@ -4,16 +4,6 @@ using Xunit;
 
 public class ToolTests : GameTest
 {
-    private static void PickUp(params string[] receptacles)
-    {
-        foreach (string receptacle in receptacles)
-        {
-            Vector3 at = At(receptacle);
-            Place(at.x, at.z);
-            Key("e");
-        }
-    }
-
     private static float Opacity(string button) => Element(button).style.opacity;
 
     [Fact]
