@@ -109,7 +109,9 @@ public static class Program
     private static string Describe(VisualElement e)
     {
         string text = e is Button b ? b.text : e is Label l ? l.text : null;
-        return $"{e.name}: {(e.visible ? "shown" : "hidden")}, opacity {e.style.opacity}{(text != null ? $", \"{text}\"" : "")}";
+        Texture2D image = e.style.backgroundImage.texture;
+        return $"{e.name}: {(e.visible ? "shown" : "hidden")}, opacity {e.style.opacity}{(text != null ? $", \"{text}\"" : "")}" +
+            (image ? $", image {image.name}" : "");
     }
 
     /// <summary>What the inspector would show: the transform, then each component's fields and state.</summary>

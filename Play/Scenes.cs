@@ -10,8 +10,8 @@ using UnityEngine.UIElements;
 /// </summary>
 public static class Scenes
 {
-    /// <summary>The layer of the boxes that the gloves can steer.</summary>
-    public const int BoxLayer = 8;
+    /// <summary>The layers of the boxes that the gloves can steer, of Liam's book and of its pages.</summary>
+    public const int BoxLayer = 8, BookLayer = 9, PageLayer = 10;
 
     public static void Register()
     {
@@ -69,7 +69,8 @@ public static class Scenes
         owen.AddComponent<AudioControler>();
         owen.AddComponent<GravityModifier>();
         owen.AddComponent<Respawn>().respawnPoint = Make("RespawnPoint", 0, 0.5f, -5).transform;
-        Tools(owen, controller);
+        var particles = Host.MakePrefab("Particles").AddComponent<ParticleSystem>();
+        Tools(owen, controller, particles);
         var boxController = owen.AddComponent<BoxController>();
         Host.SetField(boxController, "playerCamera", camera);
         Host.SetField(boxController, "turnSpeedWhenAttached", 180f);
@@ -100,6 +101,7 @@ public static class Scenes
         Outlined(box2);
 
         Puzzles();
+        Collecting(owen, particles);
 
         var pause = Make("PauseMenu", 0, 0, 0);
         View(pause, "PauseMenu");
@@ -111,9 +113,8 @@ public static class Scenes
     }
 
     /// <summary>The tools on Owen, with the anchors, prefabs and particles they use.</summary>
-    private static void Tools(GameObject owen, PlayerController controller)
+    private static void Tools(GameObject owen, PlayerController controller, ParticleSystem particles)
     {
-        var particles = Host.MakePrefab("Particles").AddComponent<ParticleSystem>();
         var tools = owen.AddComponent<ToolManager>();
         tools.toolParticles = new[] { particles, particles, particles, particles };
         tools.popUpTransform = Make("PopUp", 0, 2, -5, owen.transform).transform;
@@ -174,6 +175,40 @@ public static class Scenes
         var receiver = Make("LightReceiver", 9, 1, 22);
         Box(receiver, 2, 2, 1);
         receiver.AddComponent<RayBounce>().enabled = false;
+    }
+
+    /// <summary>Acorns, Liam's book and its pages (numbered out of order), and what on Owen collects and reads them.</summary>
+    private static void Collecting(GameObject owen, ParticleSystem particles)
+    {
+        foreach (var (name, x, z) in new[] { ("Acorn1", -8f, -6f), ("Acorn2", -7.5f, -6.8f), ("Acorn3", 3f, -8f) })
+        {
+            Trigger(Make(name, x, 0.3f, z), 0.3f).gameObject.AddComponent<Acorn>();
+        }
+        var book = Make("LiamBook", 12, 0.5f, -1);
+        book.layer = BookLayer;
+        Trigger(book, 0.5f);
+        book.AddComponent<LiamBook>();
+        Outlined(book);
+        foreach (var (name, number, x, z) in new[] { ("Page1", 3, 12f, 8f), ("Page2", 1, -13f, 12f), ("Page3", 2, 13f, -8f) })
+        {
+            var page = Make(name, x, 0.5f, z);
+            page.layer = PageLayer;
+            Trigger(page, 0.5f);
+            page.AddComponent<BookPageCollectable>().pageData = new BookPage
+            {
+                name = "page " + number, pageNumber = number, pageImage = new Texture2D(1, 1) { name = "page " + number }
+            };
+        }
+
+        owen.AddComponent<AcornTaking>();
+        var bookCollector = owen.AddComponent<LiamBookCollector>();
+        Host.SetField(bookCollector, "bookLayer", (LayerMask)(1 << BookLayer));
+        Host.SetField(bookCollector, "disparitionParticles", particles);
+        var pageCollector = owen.AddComponent<PageCollector>();
+        Host.SetField(pageCollector, "bookManager", Make("BookManager", 0, 0, 0).AddComponent<BookManager>());
+        Host.SetField(pageCollector, "bookPageLayer", (LayerMask)(1 << PageLayer));
+        Host.SetField(pageCollector, "uiDocument", owen.GetComponent<UIDocument>());
+        owen.AddComponent<LiamBookInterfaceManager>();
     }
 
     /// <summary>A door (an Animator) 4 units north of what opens it, and its indicator light beside it.</summary>
