@@ -102,6 +102,12 @@ public static class Scenes
 
         Puzzles();
         Collecting(owen, particles);
+        foreach (var (name, x, z) in new[] { ("Rabbit1", -10f, 20f), ("Rabbit2", 10f, 24f) })
+        {
+            var rabbit = Make(name, x, 0, z);
+            rabbit.AddComponent<UnityEngine.AI.NavMeshAgent>();
+            rabbit.AddComponent<RabbitsMoves>();
+        }
 
         var pause = Make("PauseMenu", 0, 0, 0);
         View(pause, "PauseMenu");
