@@ -71,7 +71,7 @@ public static class Program
             case "ui":
                 return Host.ClickUI(argument) ?? Frame();
             case "select" when words.Length == 3 && int.TryParse(words[2], out int value):
-                TMP_Dropdown dropdown = GameObject.Find(words[1])?.GetComponent<TMP_Dropdown>();
+                TMP_Dropdown dropdown = Lookup(words[1])?.GetComponent<TMP_Dropdown>();
                 if (!dropdown)
                 {
                     return $"no dropdown '{words[1]}'";

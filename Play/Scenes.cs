@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TMPro;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UIElements;
 
 /// <summary>
@@ -105,7 +106,7 @@ public static class Scenes
         foreach (var (name, x, z) in new[] { ("Rabbit1", -10f, 20f), ("Rabbit2", 10f, 24f) })
         {
             var rabbit = Make(name, x, 0, z);
-            rabbit.AddComponent<UnityEngine.AI.NavMeshAgent>();
+            rabbit.AddComponent<NavMeshAgent>();
             rabbit.AddComponent<RabbitsMoves>();
         }
 
@@ -135,7 +136,7 @@ public static class Scenes
         var robot = owen.AddComponent<Robot>();
         robot.robotPrefab = Host.MakePrefab("Robot");
         robot.robotPrefab.AddComponent<SphereCollider>().center = new Vector3(0, 0.5f, 0);
-        robot.robotPrefab.AddComponent<UnityEngine.AI.NavMeshAgent>().speed = 4;
+        robot.robotPrefab.AddComponent<NavMeshAgent>().speed = 4;
         robot.robotPrefab.AddComponent<RobotController>();
         robot.robotPrefabVisual = Host.MakePrefab("RobotVisual");
         robot.robotOnOwen = Make("RobotOnOwen", 0, 1.3f, -5, owen.transform).transform;

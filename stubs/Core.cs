@@ -13,6 +13,7 @@ namespace UnityEngine
         internal int id = ++_count;
         internal bool destroyed;
 
+        /// <summary>Gives a copy an id of its own.</summary>
         internal void Renew() => id = ++_count;
 
         public virtual string name { get; set; }

@@ -115,8 +115,6 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             Axis(Vector3.up, y) * Axis(Vector3.right, x) * Axis(Vector3.forward, z);
 
-        internal static Quaternion Euler(Vector3 angles) => Euler(angles.x, angles.y, angles.z);
-
         internal static Quaternion Axis(Vector3 axis, float degrees)
         {
             float half = degrees * MathF.PI / 360f;
