@@ -18,8 +18,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
