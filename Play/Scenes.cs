@@ -256,7 +256,7 @@ public static class Scenes
 
     private static void Outlined(GameObject g) => g.AddComponent<Outline>().enabled = false;
 
-    /// <summary>A floor of 30 by 20 whose top is at y = 0, with its PlayerDetection trigger on layer 2.</summary>
+    /// <summary>A floor of 30 by 20 whose top is at y = 0, with its PlayerDetection trigger on layer 2, baked into the navigation mesh.</summary>
     private static void Board(string name, float z, CameraRotation rotation, GameObject owen)
     {
         var board = Make(name, 0, 0, z);
@@ -268,6 +268,7 @@ public static class Scenes
         playerDetection.camera = rotation;
         playerDetection.player = owen.transform;
         Host.SetField(playerDetection, "board", board.transform);
+        Host.BakeNavMesh(new Vector3(0, 0, z), 30, 20);
     }
 
     private static GameObject Make(string name, float x, float y, float z, Transform parent = null)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's packages and modules that the scripts name: AI Navigation, scene loading,
-// TextMeshPro, uGUI and UnityEvent. Not their code; the navigation mesh is the ground plane y = 0.
+// TextMeshPro, uGUI and UnityEvent. Not their code; the navigation mesh is the rectangles the scene bakes.
 using System;
 using System.Collections.Generic;
 
@@ -52,8 +52,20 @@ namespace UnityEngine.AI
 
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z) };
-            return Math.Abs(sourcePosition.y) <= maxDistance;
+            hit = new NavMeshHit();
+            float nearest = float.PositiveInfinity;
+            foreach (var (center, width, depth) in Host.navMesh)
+            {
+                var point = new Vector3(Math.Clamp(sourcePosition.x, center.x - width / 2, center.x + width / 2), center.y,
+                    Math.Clamp(sourcePosition.z, center.z - depth / 2, center.z + depth / 2));
+                float distance = Vector3.Distance(sourcePosition, point);
+                if (distance <= maxDistance && distance < nearest)
+                {
+                    nearest = distance;
+                    hit.position = point;
+                }
+            }
+            return nearest <= maxDistance;
         }
     }
 }

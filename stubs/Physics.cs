@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's physics (colliders, rigidbodies, overlap and ray queries): not
 // Unity's code. Spheres and oriented boxes, gravity, and moves refused where they would push into a
-// solid collider; no friction, bounce or rotation.
+// solid collider, friction on floors; no bounce or rotation.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -88,12 +88,16 @@ public class ToolTests : GameTest
     }
 
     [Fact]
-    public void GlovesHandTheMoveKeysToAClickedBoxUntilSpace()
+    public void GlovesHandTheMoveKeysToAClickedBoxUntilSpaceAndOwenComesToRest()
     {
         PickUp("ReceptacleGants");
         Key("3");
-        Vector3 owen = At("OwenOfficial"), box = At("Box2");
+        Vector3 box = At("Box2");
+        Host.Press("d");
+        Wait(0.2f);
         Click("Box2");
+        Wait(1);
+        Vector3 owen = At("OwenOfficial");
         Hold("d", 0.5f);
         Near(owen, At("OwenOfficial"));
         Assert.True(At("Box2").x > box.x + 4);
