@@ -53,7 +53,11 @@ namespace UnityEngine.InputSystem
         public void Disable()
         {
             enabledActions.Remove(this);
-            _value = Vector2.zero;
+            if (_value.x != 0 || _value.y != 0)
+            {
+                _value = Vector2.zero;
+                Host.Guard(() => canceled?.Invoke(new CallbackContext(Vector2.zero)));
+            }
         }
 
         internal static void Send(string key)

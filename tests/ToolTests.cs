@@ -102,6 +102,8 @@ public class ToolTests : GameTest
         Near(owen, At("OwenOfficial"));
         Assert.True(At("Box2").x > box.x + 4);
         Key("space");
+        Wait(1);
+        Near(owen, At("OwenOfficial"));
         Hold("d", 0.5f);
         Assert.True(At("OwenOfficial").x > owen.x + 2);
         Assert.Null(Get<BoxGantsController>("Box2"));
