@@ -13,11 +13,11 @@ public class AcornTaking : MonoBehaviour
     void Awake()
     {
         _controls = new PlayerControls();
+        _controls.Player.Use.performed += ctx => Taking();
 }
 
     void OnEnable()
     {
-        _controls.Player.Use.performed += ctx => Taking();
         _controls.Enable();
     }
 

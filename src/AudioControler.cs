@@ -8,6 +8,8 @@ public class AudioControler : MonoBehaviour
     void Awake()
     {
         _controls = new PlayerControls();
+        _controls.Player.Move.performed += ctx => PathsOn();
+        _controls.Player.Move.canceled += ctx => PathsOff();
         audioSource = GetComponent<AudioSource>();
         // Playback starts at once and loops muted, so footsteps are only unmuted while Move is
         // held rather than restarted each step.
@@ -21,10 +23,13 @@ public class AudioControler : MonoBehaviour
     void OnEnable()
     {
         _controls.Enable(); // Activer les contrôles
-        _controls.Player.Move.performed += ctx => PathsOn();
-        _controls.Player.Move.canceled += ctx => PathsOff();
         
         
+    }
+
+    void OnDisable()
+    {
+        _controls.Disable();
     }
 
     private void PathsOn(){

@@ -19,13 +19,11 @@ using UnityEngine.InputSystem;
         private void Awake()
         {
             _controls = new PlayerControls();
+            _controls.Player.Use.performed += ctx => ButtonPressed();
         }
 
         private void OnEnable()
         {
-            // The lambda is never unsubscribed, so each enable adds another handler and one press
-            // then prints once per enable.
-            _controls.Player.Use.performed += ctx => ButtonPressed();
             _controls.Enable();
         }
 

@@ -30,9 +30,9 @@ public class Haie : MonoBehaviour
 
         isCut = true;
 
-        // The collider is off while cut, so players can walk through; isPlayerOnHaie comes from
-        // trigger events on this object.
-        haieCollider.enabled = false;
+        // The collider is a trigger while cut, so players can walk through and isPlayerOnHaie still
+        // comes from trigger events on this object.
+        haieCollider.isTrigger = true;
 
         float timer = 0f;
         Vector3 originalScale = transform.localScale;
@@ -90,13 +90,12 @@ public class Haie : MonoBehaviour
             yield return null;
         }
 
-        haieCollider.enabled = true;
+        haieCollider.isTrigger = false;
         isCut = false;
     }
 
     /// <summary>
-    /// Needs the hedge's collider enabled to get trigger events; while it is disabled during the
-    /// cut, enter and exit are not reported.
+    /// Reported while the hedge is cut, when its collider is a trigger.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {

@@ -16,11 +16,15 @@ public class MusicManager : MonoBehaviour
     {
         audioSource = GetComponent<AudioSource>();
         _controls = new PlayerControls();
-        _controls.Enable(); // Activer les contrôles
+        _controls.Menu.Menu.performed += ctx => SwitchOffOrOn();
     }
 
     void OnEnable(){
-        _controls.Menu.Menu.performed += ctx => SwitchOffOrOn();
+        _controls.Enable(); // Activer les contrôles
+    }
+
+    void OnDisable(){
+        _controls.Disable();
     }
 
     void SwitchOffOrOn(){

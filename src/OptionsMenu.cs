@@ -22,6 +22,7 @@ public class OptionsMenu : MonoBehaviour
         // Uses its own PlayerControls instance, so it stays active while the player's controls are
         // disabled.
         _controls = new PlayerControls();
+        _controls.Menu.Menu.performed += ctx => ToggleMenu();
     }
 
     private void OnEnable()
@@ -34,10 +35,6 @@ public class OptionsMenu : MonoBehaviour
         _menuParametres = root.Q<VisualElement>("menuParameters");
         _buttonCloseSettings = root.Q<VisualElement>("closeSettings");
         _buttonsVisualElement = root.Q("menuOptions");
-
-        // Subscribed in OnEnable and never removed, so each re-enable adds one more ToggleMenu
-        // call per press; two handlers would open and close in the same press.
-        _controls.Menu.Menu.performed += ctx => ToggleMenu();
 
         if (_boutonReprendre != null)
             _boutonReprendre.RegisterCallback<ClickEvent>(evt => MenuClosed());

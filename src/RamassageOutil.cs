@@ -17,6 +17,7 @@ public class RamassageOutil : MonoBehaviour
     private void Awake()
     {
         _controls = new PlayerControls();
+        _controls.Player.Use.performed += ctx => Ramasser();
         // Overrides any reference set in the inspector, so the player object must be named exactly
         // "OwenOfficial".
         toolManager = GameObject.Find("OwenOfficial").GetComponent<ToolManager>();
@@ -24,8 +25,6 @@ public class RamassageOutil : MonoBehaviour
 
     private void OnEnable()
     {
-        _controls.Player.Use.performed += ctx => Ramasser();
-
         _controls.Enable();
     }
 
@@ -74,7 +73,8 @@ public class RamassageOutil : MonoBehaviour
         if (other.gameObject.GetComponent<IReceptacleCisaille>() != null ||
             other.gameObject.GetComponent<IReceptacleArrosoir>() != null ||
             other.gameObject.GetComponent<IReceptacleGants>() != null ||
-            other.gameObject.GetComponent<IReceptacleRobot>() != null)
+            other.gameObject.GetComponent<IReceptacleRobot>() != null ||
+            other.gameObject.GetComponent<IInterfaceLiamBook>() != null)
         {
             _outline = other.gameObject.GetComponent<Outline>();
             _outline.enabled = false;

@@ -18,12 +18,11 @@ public class RedButtonRobot : MonoBehaviour,IBox
     private void Awake()
     {
         _controls = new PlayerControls();
+        _controls.Player.Use.performed += ctx => ButtonPressed();
     }
 
     private void OnEnable()
     {
-        // Subscribed on every enable without removal, so repeated enables add duplicate prints.
-        _controls.Player.Use.performed += ctx => ButtonPressed();
         _controls.Enable();
     }
 

@@ -31,6 +31,10 @@ public class ToolManager : MonoBehaviour
     private void Awake()
     {
         _controls = new PlayerControls();
+        _controls.Player.Cisaille.performed += ctx => SelectTool("cisaille");
+        _controls.Player.Arrosoir.performed += ctx => SelectTool("arrosoir");
+        _controls.Player.Gants.performed += ctx => SelectTool("gants");
+        _controls.Player.Robot.performed += ctx => SelectTool("robot");
     }
 
     private void OnEnable()
@@ -51,18 +55,13 @@ public class ToolManager : MonoBehaviour
         _gantsScript = TomBoot.GetComponent<Gants>();
         _robotScript = TomBoot.GetComponent<Robot>();
 
-        // No tool is owned yet, so this only disables the scripts; opacity is hidden just below.
-        DeactivateAllTools();
-
         _boutonGants.style.opacity = 0;
         _boutonCisaille.style.opacity = 0;
         _boutonArrosoir.style.opacity = 0;
         _boutonRobot.style.opacity = 0;
 
-        _controls.Player.Cisaille.performed += ctx => SelectTool("cisaille");
-        _controls.Player.Arrosoir.performed += ctx => SelectTool("arrosoir");
-        _controls.Player.Gants.performed += ctx => SelectTool("gants");
-        _controls.Player.Robot.performed += ctx => SelectTool("robot");
+        // Disables the tool scripts and shows the tools already owned dimmed over the hidden buttons.
+        DeactivateAllTools();
 
         // Enable the action map
         _controls.Enable();

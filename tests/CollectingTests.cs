@@ -20,6 +20,8 @@ public class CollectingTests : GameTest
     public void ECollectsEveryAcornInReachAndCountsThem()
     {
         var taking = Get<AcornTaking>("OwenOfficial");
+        taking.enabled = false;
+        taking.enabled = true;
         Key("e");
         Assert.Equal(0, taking.acornCount);
         Place(-7.75f, -5);

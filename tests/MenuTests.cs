@@ -25,6 +25,8 @@ public class MenuTests : GameTest
     [Fact]
     public void EscapePausesTheGameAndAgainResumesIt()
     {
+        Get<OptionsMenu>("PauseMenu").enabled = false;
+        Get<OptionsMenu>("PauseMenu").enabled = true;
         Vector3 start = At("OwenOfficial");
         Key("escape");
         Assert.True(Shown("menuOptions"));
@@ -72,6 +74,13 @@ public class MenuTests : GameTest
         Assert.True(music.mute);
         Key("escape");
         Assert.False(music.mute);
+        var manager = Get<MusicManager>("Music");
+        manager.enabled = false;
+        Key("escape");
+        Assert.False(music.mute);
+        manager.enabled = true;
+        Key("escape");
+        Assert.True(music.mute);
     }
 
     [Fact]
@@ -85,6 +94,17 @@ public class MenuTests : GameTest
         Host.Release("d");
         Host.Frames(1);
         Assert.True(steps.mute);
+        var controler = Get<AudioControler>("OwenOfficial");
+        controler.enabled = false;
+        Host.Press("d");
+        Host.Frames(1);
+        Assert.True(steps.mute);
+        Host.Release("d");
+        Host.Frames(1);
+        controler.enabled = true;
+        Host.Press("d");
+        Host.Frames(1);
+        Assert.False(steps.mute);
     }
 
     [Fact]

@@ -27,6 +27,8 @@ public class ToolTests : GameTest
     [Fact]
     public void TheRobotUnlocksWithItsThirdPiece()
     {
+        Get<RamassageOutil>("OwenOfficial").enabled = false;
+        Get<RamassageOutil>("OwenOfficial").enabled = true;
         PickUp("RobotPiece1", "RobotPiece2");
         Assert.Equal(0f, Opacity("robot"));
         PickUp("RobotPiece3");
@@ -62,15 +64,18 @@ public class ToolTests : GameTest
         Assert.False(Get<Haie>("Hedge2").isCut);
         Assert.Equal(0.5f, hedge.transform.localScale.x, 3);
         Assert.False(hedge.GetComponent<Renderer>().enabled);
-        Assert.False(hedge.GetComponent<Collider>().enabled);
+        Assert.True(hedge.GetComponent<Collider>().isTrigger);
         Key("r");
         Assert.True(Get<Haie>("Hedge2").isCut);
+        Place(8, -5);
+        Wait(5);
+        Assert.False(hedge.GetComponent<Renderer>().enabled);
         Place(0, -5);
-        Wait(6.2f);
+        Wait(1.2f);
         Assert.False(hedge.isCut);
         Assert.Equal(1f, hedge.transform.localScale.x, 3);
         Assert.Equal(new Color(0.2f, 0.6f, 0.2f), hedge.GetComponent<Renderer>().material.color);
-        Assert.True(hedge.GetComponent<Collider>().enabled);
+        Assert.False(hedge.GetComponent<Collider>().isTrigger);
     }
 
     [Fact]
