@@ -79,7 +79,6 @@ using UnityEngine.InputSystem;
         private System.Collections.IEnumerator RotateCameraAroundPlateau(float angle)
         {
             isRotating = true;
-            Quaternion startRotation = transform.rotation;
             Vector3 startPosition = transform.position;
             float duration = 1f;
             float elapsed = 0f;

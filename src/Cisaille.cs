@@ -39,7 +39,7 @@ public class Cisaille : MonoBehaviour
                 {
                     // Spawned particles are never destroyed here; the particle prefab must clean
                     // itself up.
-                    ParticleSystem particles = Instantiate(cutParticles, col.transform.position, col.transform.rotation);
+                    Instantiate(cutParticles, col.transform.position, col.transform.rotation);
                     // The coroutine runs on the shears, so disabling the shears object stops the
                     // shrink halfway and leaves isCut set.
                     StartCoroutine(haie.CutHaie());
