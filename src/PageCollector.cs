@@ -17,7 +17,7 @@ using UnityEngine.UIElements;
 
         [SerializeField] private float detectionRadius = 5f;
         [SerializeField] private Color detectionZoneColor = new Color(1f, 0.5f, 0f, 0.3f);
-        private BookPageCollectable LiamBook;
+        private BookPageCollectable detectedPage;
 
         private PlayerControls controls;
 
@@ -80,7 +80,7 @@ using UnityEngine.UIElements;
                     BookPageCollectable bookPage = collider.GetComponent<BookPageCollectable>();
                     if (bookPage != null)
                     {
-                        LiamBook = bookPage;
+                        detectedPage = bookPage;
                         return;
                     }
                 }
@@ -89,7 +89,7 @@ using UnityEngine.UIElements;
             {
                 // Cleared only when nothing on the page layer is in range; a hit on that layer
                 // without a BookPageCollectable keeps the previous page.
-                LiamBook = null;
+                detectedPage = null;
             }
         }
 
@@ -110,16 +110,16 @@ using UnityEngine.UIElements;
                 return;
             }
 
-            if (LiamBook == null)
+            if (detectedPage == null)
             {
                 return;
             }
 
-            bookManager.AddPage(LiamBook.pageData);
-            Destroy(LiamBook.gameObject);
+            bookManager.AddPage(detectedPage.pageData);
+            Destroy(detectedPage.gameObject);
             // Cleared right away because Destroy takes effect at the end of the frame and the
             // reference would otherwise survive until the next detection.
-            LiamBook = null;
+            detectedPage = null;
 
             if (alertLiamBook != null)
             {
