@@ -27,7 +27,7 @@ using UnityEngine;
             if (!isEnd)
             {
                 ray = new Ray(transform.position, transform.forward);
-                Debug.DrawRay(transform.position, transform.forward * 20, Color.green);
+                Debug.DrawRay(transform.position, transform.forward * maxDistance, Color.green);
                 DrawRayWithBounces();
             }
 
